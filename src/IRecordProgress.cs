@@ -1,6 +1,5 @@
 using System;
 using ExcelTableReader;
-using Nonlinear.Lcms.Search;
 using MsmsImportExport;
 
 namespace ProteomeDiscovererMsmsImportExport
