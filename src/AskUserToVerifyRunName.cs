@@ -35,12 +35,14 @@ namespace ProteomeDiscovererMsmsImportExport
             
             // The "yes to all" option is offered only when the caller asked for it, which happens
             // when several files are imported.
-            var verifyNameForm = new VerifyRunNameForm {AskYesToAll = askYesToAll};
-            verifyNameForm.FileNames(excelFileName.Name, runName);
-            verifyNameForm.ShowDialog();
-            yesToAll = verifyNameForm.AnswerIsYesToAll;
+            using (var verifyNameForm = new VerifyRunNameForm {AskYesToAll = askYesToAll})
+            {
+                verifyNameForm.FileNames(excelFileName.Name, runName);
+                verifyNameForm.ShowDialog();
+                yesToAll = verifyNameForm.AnswerIsYesToAll;
 
-            return verifyNameForm.DialogResult == DialogResult.Yes;
+                return verifyNameForm.DialogResult == DialogResult.Yes;
+            }
         }
     }
 }

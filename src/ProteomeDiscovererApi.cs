@@ -18,28 +18,32 @@ namespace ProteomeDiscovererMsmsImportExport
         // ReSharper disable once UnusedMethodReturnValue.Global
         public static IEnumerable<IDictionary<string, object>> ImportExtensibilityFormatHits()
         {
-            var openFileDialog = new OpenFileDialog
+            using (var openFileDialog = new OpenFileDialog
             {
                 Filter = Properties.Resources.ProteomeDiscovererImportFilter,
                 Multiselect = true,
                 SupportMultiDottedExtensions = true,
                 Title = Properties.Resources.ImportSearchResults
-            };
-            // This returns null when the user cancels the file dialog.
-            return openFileDialog.ShowDialog() != DialogResult.OK ? null : Import(openFileDialog.FileNames);
+            })
+            {
+                // This returns null when the user cancels the file dialog.
+                return openFileDialog.ShowDialog() != DialogResult.OK ? null : Import(openFileDialog.FileNames);
+            }
         }
 
         private static IEnumerable<IDictionary<string, object>> Import(string[] files)
         {
-            var progressIndicator = new ReaderProgress();
-            var invoker = new InvokeOnControlThread(progressIndicator);
-            // "Yes to all" is offered only when more than one file is selected.
-            var askUser = new AskUserToVerifyRunName(invoker, files.Length > 1);
-            var reader = new MultiFileReader(
-                file => new ProteomeDiscoverReaderWithProgress(file, askUser, new MgfFileOpener(invoker)),
-                files);
-            progressIndicator.Run(reader);
-            return reader.Hits;
+            using (var progressIndicator = new ReaderProgress())
+            {
+                var invoker = new InvokeOnControlThread(progressIndicator);
+                // "Yes to all" is offered only when more than one file is selected.
+                var askUser = new AskUserToVerifyRunName(invoker, files.Length > 1);
+                var reader = new MultiFileReader(
+                    file => new ProteomeDiscoverReaderWithProgress(file, askUser, new MgfFileOpener(invoker)),
+                    files);
+                progressIndicator.Run(reader);
+                return reader.Hits;
+            }
         }
     }
 

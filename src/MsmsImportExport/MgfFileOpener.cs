@@ -25,13 +25,15 @@ namespace MsmsImportExport
 
         private static string AskForFile(string mgfFileName)
         {
-            var openFileDialog = new OpenFileDialog
+            using (var openFileDialog = new OpenFileDialog
             {
                 Filter = Resources.MgfFileFilter,
                 FileName = Path.GetFileName(mgfFileName),
                 Title = string.Format(CultureInfo.CurrentCulture, Resources.LocateMgfFile, mgfFileName)
-            };
-            return openFileDialog.ShowDialog() == DialogResult.OK ? openFileDialog.FileName : null;
+            })
+            {
+                return openFileDialog.ShowDialog() == DialogResult.OK ? openFileDialog.FileName : null;
+            }
         }
     }
 }
