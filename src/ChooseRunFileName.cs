@@ -12,10 +12,10 @@ namespace ProteomeDiscovererMsmsImportExport
         {
             this.excelFileName = excelFileName;
             this.verifyRunName = verifyRunName;
-            DeafultRunName = Path.GetFileNameWithoutExtension(excelFileName.Name);
+            DefaultRunName = Path.GetFileNameWithoutExtension(excelFileName.Name);
         }
 
-        internal string DeafultRunName { get; private set; }
+        internal string DefaultRunName { get; private set; }
 
         /// <summary>
         /// The user is asked again until one answer is yes; after that, the true result is cached
@@ -25,7 +25,7 @@ namespace ProteomeDiscovererMsmsImportExport
         {
             if (!runNameVerified)
             {
-                runNameVerified = verifyRunName.IsNameCorrect(DeafultRunName, excelFileName);
+                runNameVerified = verifyRunName.IsNameCorrect(DefaultRunName, excelFileName);
             }
             return runNameVerified;
         }

@@ -124,7 +124,7 @@ namespace ProteomeDiscovererMsmsImportExport
 
         private string RunName(ExcelTableRow row, double mz, int charge, int scanNumber)
         {
-            return runNameColumn == null ? chooseRunName.DeafultRunName : ReadRunName(row, mz, charge, scanNumber);
+            return runNameColumn == null ? chooseRunName.DefaultRunName : ReadRunName(row, mz, charge, scanNumber);
         }
 
         private string ReadRunName(ExcelTableRow row, double mz, int charge, int scanNumber)
