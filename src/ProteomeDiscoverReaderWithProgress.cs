@@ -10,14 +10,14 @@ namespace ProteomeDiscovererMsmsImportExport
     {
         private readonly FileInfo file;
         private readonly AskUserToVerifyRunName askUser;
-        private readonly MgfFileOpener mgfFilePath;
+        private readonly MgfFileOpener mgfFilePathPrompter;
         private double progress;
 
-        public ProteomeDiscoverReaderWithProgress(FileInfo file, AskUserToVerifyRunName askUser, MgfFileOpener mgfFilePath)
+        public ProteomeDiscoverReaderWithProgress(FileInfo file, AskUserToVerifyRunName askUser, MgfFileOpener mgfFilePathPrompter)
         {
             this.file = file;
             this.askUser = askUser;
-            this.mgfFilePath = mgfFilePath;
+            this.mgfFilePathPrompter = mgfFilePathPrompter;
             progress = 0.0;
         }
 
@@ -48,7 +48,7 @@ namespace ProteomeDiscovererMsmsImportExport
 
         public IEnumerable<PeptideSearchHit> Read(CancellationToken cancellationState)
         {
-            return ProteomeDiscovererReader.ReadExcelFile(file, askUser, mgfFilePath, this, cancellationState);
+            return ProteomeDiscovererReader.ReadExcelFile(file, askUser, mgfFilePathPrompter, this, cancellationState);
         }
     }
 }

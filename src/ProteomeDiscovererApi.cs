@@ -51,20 +51,20 @@ namespace ProteomeDiscovererMsmsImportExport
     public sealed class ProteomeDiscovererReader
     {
         public static IEnumerable<PeptideSearchHit> ReadExcelFile(FileSystemInfo excelFile, IAskUserToVerifyRunName verifyRunName,
-            IAskForMgfFile mgfFilePath)
+            IAskForMgfFile mgfFilePathPrompter)
         {
-            return ReadExcelFile(excelFile, verifyRunName, mgfFilePath, null, new System.Threading.CancellationToken());
+            return ReadExcelFile(excelFile, verifyRunName, mgfFilePathPrompter, null, new System.Threading.CancellationToken());
         }
 
         public static IEnumerable<PeptideSearchHit> ReadExcelFile(FileSystemInfo excelFile, IAskUserToVerifyRunName verifyRunName,
-            IAskForMgfFile mgfFilePath, IRecordProgress progress, System.Threading.CancellationToken cancellationState)
+            IAskForMgfFile mgfFilePathPrompter, IRecordProgress progress, System.Threading.CancellationToken cancellationState)
         {
             // The results are materialised with ToList before the workbook is disposed;
             // enumerating lazily after disposal would read a closed file.
             using (var workbook = new ExcelReader(excelFile.FullName, 1, 32, r=>r.IsEmpty()))
             {
                 var passThroughReader = new ProteomeDiscovererReader(workbook, verifyRunName, excelFile, workbook.RowCount);
-                return passThroughReader.ReadHits(mgfFilePath, progress, cancellationState).ToList();
+                return passThroughReader.ReadHits(mgfFilePathPrompter, progress, cancellationState).ToList();
             }
         }
 
@@ -109,11 +109,11 @@ namespace ProteomeDiscovererMsmsImportExport
             return new ProteinInformation(accession, description ?? string.Empty, weight);
         }
 
-        public IEnumerable<PeptideSearchHit> ReadHits(IAskForMgfFile mgfFilePath, IRecordProgress progress, System.Threading.CancellationToken cancellationState)
+        public IEnumerable<PeptideSearchHit> ReadHits(IAskForMgfFile mgfFilePathPrompter, IRecordProgress progress, System.Threading.CancellationToken cancellationState)
         {
             try
             {
-                var fileCache = new LegacyMgfFileCache(mgfFilePath);
+                var fileCache = new LegacyMgfFileCache(mgfFilePathPrompter);
                 var hits = new List<PeptideSearchHit>();
                 ProteinInformation protein = null;
                 PeptideTableHeaders peptideColumns = null;
