@@ -57,12 +57,12 @@ namespace ProteomeDiscovererMsmsImportExport
             }
         }
 
-        private void AddScoreColumn(ExcelTableColumns columns, PeptideColumnTitle column)
+        private void AddScoreColumn(ExcelTableColumns columns, PeptideColumnTitle title)
         {
-            var c = columns.Column(column.StringValue());
-            if (c != null)
+            var scoreColumn = columns.Column(title.StringValue());
+            if (scoreColumn != null)
             {
-                scoreColumns.Add(c);
+                scoreColumns.Add(scoreColumn);
             }
         }
 
