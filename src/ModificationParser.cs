@@ -32,8 +32,7 @@ namespace ProteomeDiscovererMsmsImportExport
             {
                 // This assumes the text holds a number; with no digits, int.Parse gets an empty
                 // string and throws.
-                var regex = new Regex("[0-9]+");
-                var numberMatch = regex.Match(text);
+                var numberMatch = Regex.Match(text, "[0-9]+");
                
                 pos = int.Parse(text.Substring(numberMatch.Index, numberMatch.Length),
                     CultureInfo.InvariantCulture) - 1;
